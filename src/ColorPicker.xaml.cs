@@ -11,11 +11,11 @@ namespace PelveRo
     public partial class ColorPicker : UserControl
     {
         /// <summary>
-        /// This has no change callback, so a binding or SetValue call skips the CLR setter and the
-        /// view does not follow. Only the setter repositions the markers.
+        /// Its change callback repositions the markers, whether the colour comes from the CLR
+        /// setter, a binding, a style or a SetValue call.
         /// </summary>
         public static readonly DependencyProperty SelectedColorProperty =
-            DependencyProperty.Register("SelectedColor", typeof(Color), typeof(ColorPicker), null);
+            DependencyProperty.Register("SelectedColor", typeof(Color), typeof(ColorPicker), new PropertyMetadata(OnSelectedColorChanged));
 
         public static readonly DependencyProperty OriginalColorProperty =
             DependencyProperty.Register("OriginalColor", typeof(Color), typeof(ColorPicker), new PropertyMetadata(OnOriginalColorChanged));
@@ -25,19 +25,21 @@ namespace PelveRo
         public Color SelectedColor
         {
             get { return (Color)GetValue(SelectedColorProperty); }
-            set
-            {
-                SetValue(SelectedColorProperty, value);
-                // Before Loaded the value is only stored. UserControl_Loaded applies it once the
-                // panels have real sizes.
-                if (isLoaded) UpdateCurrentColorFromColor(value);
-            }
+            set { SetValue(SelectedColorProperty, value); }
         }
 
         public Color OriginalColor
         {
             get { return (Color)GetValue(OriginalColorProperty); }
             set { SetValue(OriginalColorProperty, value); }
+        }
+
+        static void OnSelectedColorChanged(DependencyObject obj, DependencyPropertyChangedEventArgs args)
+        {
+            var control = obj as ColorPicker;
+            // Before Loaded the value is only stored. UserControl_Loaded applies it once the
+            // panels have real sizes.
+            if (control.isLoaded) control.UpdateCurrentColorFromColor((Color)args.NewValue);
         }
 
         static void OnOriginalColorChanged(DependencyObject obj, DependencyPropertyChangedEventArgs args)
@@ -92,9 +94,9 @@ namespace PelveRo
             sliderS.Value = hsv.Value.Saturation * 100;
             sliderV.Value = hsv.Value.Value * 100;
 
-            // SetValue is used instead of the SelectedColor setter, because the setter would call
-            // UpdateCurrentColorFromColor and start another update.
-            SetValue(SelectedColorProperty, color);
+            // The change callback this fires moves nothing, because the colour is the one the
+            // markers already give. SetCurrentValue keeps a binding on SelectedColor in place.
+            SetCurrentValue(SelectedColorProperty, color);
 
             // Raised after SelectedColor is stored, so handlers read the new colour.
             if (OnColorChanged != null) OnColorChanged(this, EventArgs.Empty);
@@ -127,8 +129,8 @@ namespace PelveRo
         {
             HSV currHsv = Tools.ToHSV(GetColor());
             // Nothing is moved when the requested HSV matches the one the current marker positions
-            // already give.
-            if (hsv == currHsv) return;
+            // already give, once SetCurrentColor has filled the view the first time.
+            if (hsv == currHsv && SelectedColorView.Fill != null) return;
 
             // This is the inverse of GetColor. Hue 180 on a 200-pixel strip gives huePos 100.
             huePos = ((hsv.Hue / 360) * HueLevel.ActualHeight);
