@@ -109,9 +109,9 @@ namespace PelveRo
 
         public static HSV ToHSV(this Color c)
         {
-            double red   = (double)(c.R) / 255.0;
-            double green = (double)(c.G) / 255.0;
-            double blue  = (double)(c.B) / 255.0;
+            double red   = c.R / 255.0;
+            double green = c.G / 255.0;
+            double blue  = c.B / 255.0;
 
             double max = Math.Max(red, Math.Max(green, blue));
             double min = Math.Min(red, Math.Min(green, blue));
