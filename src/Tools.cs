@@ -68,19 +68,19 @@ namespace PelveRo
         {
             // Hue arrives in degrees and is scaled to 0 to 1. A hue of 360 wraps to 0 so that it
             // lands in segment 0, not 6.
-            double Hue = hsv.Hue / 360f;
+            double hue = hsv.Hue / 360f;
 
             if (hsv.Saturation > 0)
             {
-                if (Hue >= 1)
-                    Hue = 0.0;
-                Hue = 6 * Hue;
+                if (hue >= 1)
+                    hue = 0.0;
+                hue = 6 * hue;
                 // Six segments of 60 degrees each. For example, 90 degrees gives 1.5, so hueIndex
                 // is 1 and midFallValue uses a fraction of 0.5.
-                int hueIndex = (int)Math.Floor(Hue);
+                int hueIndex = (int)Math.Floor(hue);
                 byte lowValue = (byte)Math.Round(255f * hsv.Value * (1 - hsv.Saturation));
-                byte midFallValue = (byte)Math.Round(255f * hsv.Value * (1 - hsv.Saturation * (Hue - hueIndex)));
-                byte midRiseValue = (byte)Math.Round(255f * hsv.Value * (1 - hsv.Saturation * (1 - (Hue - hueIndex))));
+                byte midFallValue = (byte)Math.Round(255f * hsv.Value * (1 - hsv.Saturation * (hue - hueIndex)));
+                byte midRiseValue = (byte)Math.Round(255f * hsv.Value * (1 - hsv.Saturation * (1 - (hue - hueIndex))));
                 byte highValue = (byte)Math.Round(255f * hsv.Value);
 
                 switch (hueIndex)
