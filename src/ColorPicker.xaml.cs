@@ -254,7 +254,7 @@ namespace PelveRo
             if (!isLoaded) return;
             // The colour is rebuilt from the RGB sliders, so after a resize the markers are placed
             // again for the new panel sizes.
-            UpdateCurrentColorFromColor(Color.FromArgb(255, (byte)sliderR.Value, (byte)sliderG.Value, (byte)sliderB.Value)); ;
+            UpdateCurrentColorFromColor(Color.FromArgb(255, (byte)sliderR.Value, (byte)sliderG.Value, (byte)sliderB.Value));
         }
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
